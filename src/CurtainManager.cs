@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Added while the player is moved to the next place: a black curtain covers the screen, and both
+/// go once the move is over.
+/// </summary>
+public class CurtainManager : MonoBehaviour
+{
+    const float coverTime = 1.5f;//遮挡时间，玩家在 1 秒时被传送
+
+    void Awake()
+    {
+        GameObject curtain = new GameObject("Curtain");
+        curtain.AddComponent<Image>().color = new Color(0f, 0f, 0f, 1f);
+        Destroy(curtain, coverTime);
+        Destroy(this, coverTime);
+    }
+}
