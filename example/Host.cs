@@ -34,9 +34,9 @@ public static class Host
         GameObject sound = new GameObject("SoundManager");
         sound.SetActive(false);
         SoundManager soundManager = sound.AddComponent<SoundManager>();
-        soundManager.otherAudio = sound.AddComponent<AudioSource>();
-        soundManager.propAudio = sound.AddComponent<AudioSource>();
-        soundManager.boxAudio = sound.AddComponent<AudioSource>();
+        soundManager.otherAudio = Make("OtherAudio", sound.transform).AddComponent<AudioSource>();
+        soundManager.propAudio = Make("PropAudio", sound.transform).AddComponent<AudioSource>();
+        soundManager.boxAudio = Make("BoxAudio", sound.transform).AddComponent<AudioSource>();
         Clips(soundManager);
         sound.SetActive(true);
         GameObject music = new GameObject("MusicManager");
@@ -133,29 +133,59 @@ public static class Host
         panels.CostStarText = MakeText("CostStarText", panels.CostStarUnlockLevelPanel.transform);
         MakeButton("CostStarBtn", panels.CostStarUnlockLevelPanel.transform, panels.CostStar);
         MakeButton("CloseCostStar", panels.CostStarUnlockLevelPanel.transform, () => panels.Close(panels.CostStarUnlockLevelPanel));
-        panels.allPanels = new[] { panels.settingPanel, panels.shopPanel, panels.NotEnoughStarPanel, panels.CostStarUnlockLevelPanel };
+        GameObject lifeTipsPanel = Make("LifeTipsPanel", canvas, false);
+        LifeTips lifeTips = lifeTipsPanel.AddComponent<LifeTips>();
+        lifeTips.Tips = new[] { Make("Tip1", lifeTipsPanel.transform), Make("Tip2", lifeTipsPanel.transform), Make("Tip3", lifeTipsPanel.transform) };
+        lifeTips.lifeText = MakeText("LifeTipsText", lifeTipsPanel.transform);
+        MakeButton("WatchAdLifeBtn", lifeTipsPanel.transform, panels.lifeTipsEvent);
+        panels.allPanels = new[] { panels.settingPanel, panels.shopPanel, panels.NotEnoughStarPanel, panels.CostStarUnlockLevelPanel, lifeTipsPanel };
         MakeButton("SettingBtn", canvas, panels.Setting);
         MakeButton("ShopBtn", canvas, panels.Shop);
+        MakeButton("CloseSetting", panels.settingPanel.transform, () => panels.Close(panels.settingPanel));
+
+        Settings settings = panels.settingPanel.AddComponent<Settings>();
+        settings.musicON = MakeButton("MusicOn", settings.transform, settings.musicBtnEvent);
+        settings.musicOFF = MakeButton("MusicOff", settings.transform, settings.musicBtnEvent);
+        settings.soundON = MakeButton("SoundOn", settings.transform, settings.soundBtnEvent);
+        settings.soundOFF = MakeButton("SoundOff", settings.transform, settings.soundBtnEvent);
+        LanguageController language = panels.settingPanel.AddComponent<LanguageController>();
+        GameObject english = null, simpleChinese = null, difficultChinese = null;
+        language.EnglishBtn = english = MakeButton("English", settings.transform, () => language.EnglishBtnEvent(english));
+        language.SimpleChineseBtn = simpleChinese = MakeButton("SimpleChinese", settings.transform, () => language.SimpleChineseBtnEvent(simpleChinese));
+        language.DifficultChineseBtn = difficultChinese = MakeButton("DifficultChinese", settings.transform, () => language.DifficultChineseBtnEvent(difficultChinese));
+        foreach (GameObject button in new[] { english, simpleChinese, difficultChinese })
+        {
+            Make("Mark", button.transform);
+        }
+        language.languageTransformList.Add(MakeLanguageText("SettingTitle", settings.transform));
+        GameObject logo = Make("Logo", canvas, false);
+        logo.AddComponent<Image>();
+        logo.AddComponent<RectTransform>();
+        LanguageSpriteTransform logoSprites = logo.AddComponent<LanguageSpriteTransform>();
+        logoSprites.EnglishSprite = MakeSprite("LogoEnglish");
+        logoSprites.SimpleChineseSprite = MakeSprite("LogoSimpleChinese");
+        logoSprites.DifficultChineseSprite = MakeSprite("LogoDifficultChinese");
+        logo.SetActive(true);
+        language.languageTransformSpriteList.Add(logo);
 
         MenuManager menu = Make("Menu", canvas).AddComponent<MenuManager>();
         menu.unlockSprite = unlockSprite;
         menu.lockedSprite = lockedSprite;
         menu.btnEffect = Make("BtnEffect", menu.transform);
         Transform mapCanvas = Make("MapCanvas", canvas).transform;
+        mapCanvas.gameObject.AddComponent<RectTransform>().sizeDelta = new Vector2(1920, 1080);
         menu.levelMaps = new GameObject[5];
         menu.levelMapMenuBtns = new GameObject[5];
         for (int i = 0; i < 5; i++)
         {
             menu.levelMaps[i] = Make("Map" + (i + 1), mapCanvas);
-            Make("Background", menu.levelMaps[i].transform).AddComponent<RectTransform>();
+            Make("Background", menu.levelMaps[i].transform).AddComponent<RectTransform>().sizeDelta = new Vector2(960, 720);
             Make("Levels", menu.levelMaps[i].transform);
             GameObject worldButton = null;
             worldButton = MakeButton(i.ToString(), menu.transform, () => menu.levelMapMenuBtnEvent(worldButton));
             worldButton.transform.position = new Vector3(i * 200, 0, 0);
             menu.levelMapMenuBtns[i] = worldButton;
         }
-        GameObject fingertip = Make("FingerTip", canvas, false);
-        fingertip.AddComponent<FingerTip>();
         string[] world1 = { "World1-1", "World1-2", "World1-3A", "World1-3B", "World1-4", "World1-5", "World1-Care", "World1-Boss" };
         foreach (string levelName in world1)
         {
@@ -166,7 +196,9 @@ public static class Host
             chooseLevelBtn.passBtnLevel = passSprite;
             chooseLevelBtn.notPassBtnLevel = notPassSprite;
             chooseLevelBtn.notOpenBtnLevel = notOpenSprite;
-            chooseLevelBtn.m_fingertip = fingertip;
+            chooseLevelBtn.m_fingertip = Make("FingerTip", levelButton.transform, false);
+            chooseLevelBtn.m_fingertip.AddComponent<FingerTip>();
+            chooseLevelBtn.LifeTips = lifeTipsPanel;
             levelButton.AddComponent<Image>();
             levelButton.AddComponent<RectTransform>();
             levelButton.AddComponent<Button>().onClick.AddListener(chooseLevelBtn.LevelBtnEvent);
@@ -178,6 +210,50 @@ public static class Host
             Make("New", levelButton.transform, false);
             levelButton.SetActive(true);
         }
+
+        ShopManager shop = panels.shopPanel.AddComponent<ShopManager>();
+        Transform shopPanel = shop.transform;
+        shop.maxBulletNumText_English = MakeText("BulletEnglish", shopPanel);
+        shop.maxBulletNumText_ChineseSimplified = MakeText("BulletSimpleChinese", shopPanel);
+        shop.maxBulletNumText_ChineseTraditional = MakeText("BulletDifficultChinese", shopPanel);
+        shop.costPriceBullet = Make("BulletCost", shopPanel);
+        shop.bulletPriceText = MakeText("BulletPrice", shop.costPriceBullet.transform);
+        shop.bulletPriceText.text = "100";
+        shop.lifePriceText = MakeText("LifePrice", shopPanel);
+        shop.lifePriceText.text = "100";
+        shop.unlockLevelStarPriceText = MakeText("StarPrice", shopPanel);
+        shop.unlockLevelStarPriceText.text = "50";
+        shop.menu = menu.gameObject;
+        shop.mapCanvas = mapCanvas.gameObject;
+        shop.BuyOpenAllLevelKeyBtn = MakeButton("OpenAllLevelsBtn", shopPanel, shop.OpenAllLevels);
+        shop.NoBuyOpenAllLevelKeyBtn = Make("AllLevelsOpen", shopPanel);
+        MakeButton("BuyBulletBtn", shopPanel, shop.BuyBullet);
+        MakeButton("BuyLifeBtn", shopPanel, shop.BuyLife);
+        MakeButton("BuyStarBtn", shopPanel, shop.BuyUnolockLevelStar);
+        MakeButton("BuyCoinsPackBtn", shopPanel, shop.CostMoneyBuyCoinsPack);
+        MakeButton("BuyBoxOfCoinsBtn", shopPanel, shop.CostMoneyBuyOneBoxOfCoins);
+        MakeButton("CloseShop", shopPanel, shop.CloseThisPanel);
+        MakeLanguageText("ShopTitle", shopPanel);
+
+        OpenAllLevelResult openAll = Make("OpenAllLevelResult", canvas, false).AddComponent<OpenAllLevelResult>();
+        openAll.menu = menu.gameObject;
+        openAll.mapCanvas = mapCanvas.gameObject;
+        openAll.BuyOpenAllLevelKeyBtn = shop.BuyOpenAllLevelKeyBtn;
+        openAll.NoBuyOpenAllLevelKeyBtn = shop.NoBuyOpenAllLevelKeyBtn;
+        openAll.OpenAllLevelsBuyPanel = Make("OpenAllLevelsBuyPanel", canvas, false);
+        openAll.gameObject.SetActive(true);
         canvas.gameObject.SetActive(true);
+    }
+
+    /// <summary>A text shown in the chosen language: English, SimpleChinese and DifficultChinese children.</summary>
+    static GameObject MakeLanguageText(string name, Transform parent)
+    {
+        GameObject obj = Make(name, parent, false);
+        LanguageTransform texts = obj.AddComponent<LanguageTransform>();
+        texts.English = Make("English", obj.transform);
+        texts.SimpleChinese = Make("SimpleChinese", obj.transform);
+        texts.DifficultChinese = Make("DifficultChinese", obj.transform);
+        obj.SetActive(true);
+        return obj;
     }
 }

@@ -21,14 +21,15 @@ public static class Program
         {
             Console.WriteLine("  " + level.name + ": " + Describe(level));
         }
-        DataShow data = DataShow.instance;
-        Console.WriteLine("Stars " + data.openLevelStarText.text + ", lives " + data.lifeValueText.text + ", coins " + data.coinsText.text + ", axes " + data.bulletText.text);
-        AudioSource music = MusicManager.instance.GetComponent<AudioSource>();
-        Console.WriteLine("Music: " + music.clip.name + (music.isPlaying ? " playing" : " stopped"));
+        Console.WriteLine(Status());
         foreach (string name in args)
         {
             Console.WriteLine("Tap " + name + (Host.Tap(name) ? "" : ": nothing to tap"));
             Console.WriteLine("  scene " + SceneManager.GetActiveScene().name + ", loadSceneName " + GameManager.Instance.loadSceneName);
+            if (SceneManager.GetActiveScene().name == "Level")
+            {
+                Console.WriteLine("  " + Status());
+            }
             XmlManager.Instance.LoadXml();
             if (XmlManager.Instance.levelInfoDict.ContainsKey(name))
             {
@@ -36,6 +37,18 @@ public static class Program
             }
         }
         PlayerPrefs.Save();
+    }
+
+    /// <summary>The menu's stats, music, open map and panels.</summary>
+    static string Status()
+    {
+        DataShow data = DataShow.instance;
+        AudioSource music = MusicManager.instance.GetComponent<AudioSource>();
+        PanelSwitch panels = Object.FindObjectsOfType<PanelSwitch>().First();
+        return "Stars " + data.openLevelStarText.text + ", lives " + data.lifeValueText.text + ", coins " + data.coinsText.text + ", axes " + data.bulletText.text
+            + "; music " + music.clip.name + (music.isPlaying ? " playing" : " stopped")
+            + "; map " + Object.FindObjectsOfType<MenuManager>().First().levelMaps.First(m => m.activeSelf).name
+            + "; panels open: " + string.Join(" ", panels.allPanels.Where(p => p.activeSelf).Select(p => p.name));
     }
 
     static string Describe(ChooseLevelBtn level)

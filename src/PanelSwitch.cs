@@ -128,5 +128,7 @@ public class PanelSwitch : MonoBehaviour {
     /// </summary>
     public void lifeTipsEvent()
     {
+        SoundManager.instance.PlaySound(SoundManager.instance.UI_Btn);
+        GameManager.Instance.JO.Call("WatchADGetOneLife");
     }
 }

@@ -96,5 +96,6 @@ public class Settings : MonoBehaviour {
 
     public void BackToMap()
     {
+        GameUImanager.instance.BackToMap();
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -13,5 +14,29 @@ static class Setup
     {
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "platformer-tests", Guid.NewGuid().ToString());
         Engine.Reset();
+    }
+
+    /// <summary>What the action writes to the log, where the Android and ad stand-ins write their calls.</summary>
+    public static string Log(Action action)
+    {
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return log.ToString();
+    }
+
+    public static AudioSource Sound { get { return SoundManager.instance.GetComponent<AudioSource>(); } }
+
+    public static T Find<T>(string name) where T : Component
+    {
+        return UnityEngine.Object.FindObjectsOfType<T>().Single(c => c.name == name);
     }
 }
