@@ -109,7 +109,7 @@ public class iTween : MonoBehaviour
         }
         if (pingPong)
         {
-            elapsed = 0f;
+            elapsed -= time;
             Vector3 back = from;
             from = to;
             to = back;
