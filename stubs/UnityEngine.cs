@@ -69,7 +69,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get; }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
 
         public bool activeInHierarchy
@@ -536,7 +535,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { Data[key] = value; }
         public static void SetString(string key, string value) { Data[key] = value; }
         public static bool HasKey(string key) { return Data.ContainsKey(key); }
-        public static void DeleteAll() { Data.Clear(); }
 
         public static void Save()
         {
@@ -612,15 +610,12 @@ namespace UnityEngine
 
     public enum ForceMode2D
     {
-        Force,
         Impulse
     }
 
     [Flags]
     public enum RigidbodyConstraints2D
     {
-        None = 0,
-        FreezePositionX = 1,
         FreezePositionY = 2,
         FreezeRotation = 4
     }
@@ -634,22 +629,22 @@ namespace UnityEngine
         public bool simulated = true;
         public RigidbodyConstraints2D constraints;
 
+        /// <summary>An impulse: the velocity changes by force / mass.</summary>
         public void AddForce(Vector2 force, ForceMode2D mode)
         {
-            velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.deltaTime;
+            velocity += force / mass;
         }
     }
 
     public class Collider2D : Behaviour
     {
-        public virtual Bounds bounds { get { return new Bounds(); } }
     }
 
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size = new Vector2(1f, 1f);
 
-        public override Bounds bounds
+        public Bounds bounds
         {
             get { return new Bounds { size = new Vector3(size.x * Mathf.Abs(transform.localScale.x), size.y * Mathf.Abs(transform.localScale.y), 0f) }; }
         }
