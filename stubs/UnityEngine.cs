@@ -624,15 +624,14 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float mass = 1f;
         public float gravityScale = 1f;
         public bool simulated = true;
         public RigidbodyConstraints2D constraints;
 
-        /// <summary>An impulse: the velocity changes by force / mass.</summary>
+        /// <summary>An impulse on a body of mass 1: the velocity changes by the force.</summary>
         public void AddForce(Vector2 force, ForceMode2D mode)
         {
-            velocity += force / mass;
+            velocity += force;
         }
     }
 
@@ -690,10 +689,10 @@ namespace UnityEngine
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
         public static Vector2 zero { get { return new Vector2(0, 0); } }
-        public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
-        public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
+        float Length() { return (float)Math.Sqrt(x * x + y * y); }
+        public Vector2 normalized { get { float m = Length(); return m > 1e-5f ? this / m : zero; } }
         public static float Dot(Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
-        public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
+        public static float Distance(Vector2 a, Vector2 b) { return (a - b).Length(); }
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
         public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
