@@ -1,8 +1,10 @@
 // Stand-in for the iTween plug-in (a small working replacement): MoveTo, MoveAdd, ScaleTo and
 // Stop, with the hashtable keys the scripts pass (x, y, z, time, delay, easetype, looptype,
 // oncomplete, oncompletetarget, onupdate, onupdatetarget, read without regard to case). A tween
-// is a component on the moved object and runs in scaled time.
+// is a component on the moved object and runs in scaled time; a MoveAdd moves its object by each
+// frame's step, and a launch like one already running on the object starts nothing.
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
@@ -24,7 +26,7 @@ public class iTween : MonoBehaviour
     Hashtable args;
     bool scale, add, running;
     float elapsed, delay, time = 1f;
-    Vector3 from, to;
+    Vector3 from, to, last;
 
     public static void MoveTo(GameObject target, Hashtable args) { Launch(target, args, false, false); }
 
@@ -50,6 +52,14 @@ public class iTween : MonoBehaviour
         foreach (DictionaryEntry e in given)
         {
             args[((string)e.Key).ToLower()] = e.Value;
+        }
+        foreach (iTween running in target.GetComponentsInChildren<iTween>())
+        {
+            if (running.gameObject == target && running.enabled && running.scale == scale && running.add == add && running.args.Count == args.Count
+                && args.Keys.Cast<object>().All(k => running.args.ContainsKey(k) && Equals(running.args[k], args[k])))
+            {
+                return;
+            }
         }
         iTween tween = target.AddComponent<iTween>();
         tween.args = args;
@@ -96,12 +106,15 @@ public class iTween : MonoBehaviour
             }
             running = true;
             from = Value;
+            last = from;
             to = new Vector3(Axis("x", from.x), Axis("y", from.y), Axis("z", from.z));
         }
         elapsed += Time.deltaTime;
         float t = Mathf.Lerp(0f, 1f, elapsed / time);
         bool pingPong = args.ContainsKey("looptype") && (LoopType)args["looptype"] == LoopType.pingPong;
-        Value = from + (to - from) * Ease(t);
+        Vector3 now = from + (to - from) * Ease(t);
+        Value = add ? Value + now - last : now;
+        last = now;
         Send("onupdate");
         if (t < 1f)
         {

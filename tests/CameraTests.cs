@@ -207,7 +207,7 @@ public class CameraTests
             Assert.InRange(tip.transform.position.x, -35f, -33.5f);
             Assert.InRange(tip.transform.position.y, 33.5f, 35f);
             Host.Run(1f);
-            Assert.InRange(tip.transform.position.x, -1.5f, 0f);
+            Assert.InRange(tip.transform.position.x, -1.5f, 0.01f);
         }
     }
 }

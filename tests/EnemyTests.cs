@@ -250,7 +250,10 @@ public class EnemyTests
         Time.timeScale = 1f;
         Host.Run(0.7f);
         Assert.InRange(wrapper.transform.position.x, -2.1f, -1.9f);
+        Assert.InRange(wrapper.transform.position.y, 3.4f, 3.6f);
         Assert.InRange(mini.transform.position.x, 6.9f, 7.1f);
+        frog.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+        frog.transform.position = new Vector3(-2, 0, 0);
         Rays(frog).SkinBottomRayContacts[0] = true;
         Host.Run(Host.FrameTime);
         Assert.Equal("Landing", State(frog));

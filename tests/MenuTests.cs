@@ -85,8 +85,14 @@ public class MenuTests
         Assert.Equal(Host.notOpenSprite, Setup.Find<Image>("World1-4").sprite);
         Assert.True(Setup.Find<ChooseLevelBtn>("World1-4").transform.Find("New").gameObject.activeSelf);
         Assert.False(Setup.Find<ChooseLevelBtn>("World1-5").transform.Find("New").gameObject.activeSelf);
-        Assert.Equal("World1-2", Object.FindObjectsOfType<FingerTip>().Single().transform.parent.name);
+        Transform tip = Object.FindObjectsOfType<FingerTip>().Single().transform;
+        Assert.Equal("World1-2", tip.parent.name);
         Assert.Equal(1, PlayerPrefs.GetInt("fingertip"));
+        Host.Tap("0");
+        Host.Tap("0");
+        Assert.Single(tip.GetComponentsInChildren<iTween>());
+        float[] xs = Enumerable.Range(0, 130).Select(i => { Host.Run(Host.FrameTime); return tip.localPosition.x; }).ToArray();
+        Assert.Equal((-35f, 0f), ((float)System.Math.Round(xs.Min()), (float)System.Math.Round(xs.Max())));
 
         Host.Start();
         Assert.Empty(Object.FindObjectsOfType<FingerTip>());
@@ -219,7 +225,6 @@ public class MenuTests
     public void UnlockingAllLevelsOpensEveryWorldAndRedrawsTheButtons()
     {
         Setup.NewSave();
-        Host.Start();
         Host.Start();
         Assert.Equal(1920f, Menu.levelMaps[0].transform.GetChild(0).GetComponent<RectTransform>().sizeDelta.x);
         Assert.Equal(1440f, Menu.levelMaps[0].transform.GetChild(0).GetComponent<RectTransform>().sizeDelta.y);

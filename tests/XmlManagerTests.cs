@@ -20,21 +20,26 @@ public class XmlManagerTests
     }
 
     [Fact]
-    public void FirstStartCopiesTheLevelsAndLaterStartsAddWorld5Once()
+    public void FirstStartCopiesTheLevelsAndLaterStartsAddWorld5OnceToAnOlderSave()
     {
         Setup.NewSave();
         XmlManager xml = StartXmlManager();
         Assert.True(File.Exists(Application.persistentDataPath + "/LevelInfo.xml"));
         xml.LoadXml();
-        Assert.Equal(32, xml.levelInfoDict.Count);
+        Assert.Equal(36, xml.levelInfoDict.Count);
         Assert.Equal(1, xml.levelInfoDict["World1-1"].state);
         Assert.Equal(0, xml.levelInfoDict["World1-Boss"].state);
         Assert.Equal(2, xml.levelInfoDict["World1-4"].price);
+        Assert.Equal((1, 0), (xml.levelInfoDict["World5-1"].state, xml.levelInfoDict["World5-1"].price));
+        Assert.Equal((0, 3), (xml.levelInfoDict["World5-4"].state, xml.levelInfoDict["World5-4"].price));
 
+        XDocument older = XDocument.Load(Application.persistentDataPath + "/LevelInfo.xml");
+        older.Root.Elements().Where(e => ((string)e.Attribute("Name")).StartsWith("World5")).Remove();
+        File.WriteAllText(Application.persistentDataPath + "/LevelInfo.xml", older.Root.ToString());
         StartXmlManager();
         xml = StartXmlManager();
         xml.LoadXml();
-        Assert.Equal(36, xml.levelInfoDict.Count);
+        Assert.Equal(36, XDocument.Load(Application.persistentDataPath + "/LevelInfo.xml").Root.Elements().Count());
         Assert.Equal((1, 0), (xml.levelInfoDict["World5-1"].state, xml.levelInfoDict["World5-1"].price));
         Assert.Equal((0, 3), (xml.levelInfoDict["World5-4"].state, xml.levelInfoDict["World5-4"].price));
     }
