@@ -1,8 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// Keeps the camera's view inside BoundingBox (x, y the lower-left corner).
+/// Keeps the camera's view inside BoundingBox (x, y the lower-left corner), after ProCamera2D has
+/// moved the camera.
 /// </summary>
+[DefaultExecutionOrder(100)]
 public class PixelPerfectCameraCtrl : MonoBehaviour
 {
     public Rect BoundingBox;

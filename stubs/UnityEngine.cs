@@ -305,7 +305,8 @@ namespace UnityEngine
 
         static IEnumerable<MonoBehaviour> Live()
         {
-            return objects.ToList().SelectMany(o => o.components.OfType<MonoBehaviour>().ToList()).Where(b => b.isOn).ToList();
+            return objects.ToList().SelectMany(o => o.components.OfType<MonoBehaviour>().ToList()).Where(b => b.isOn)
+                .OrderBy(b => b.GetType().GetCustomAttribute<DefaultExecutionOrder>()?.order ?? 0).ToList();
         }
 
         static void Each(string message)
@@ -477,6 +478,14 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public class HideInInspector : Attribute
     {
+    }
+
+    /// <summary>Scripts with a higher order run after those with a lower one; the default is 0.</summary>
+    [AttributeUsage(AttributeTargets.Class)]
+    public class DefaultExecutionOrder : Attribute
+    {
+        public readonly int order;
+        public DefaultExecutionOrder(int order) { this.order = order; }
     }
 
     public enum RuntimePlatform

@@ -13,7 +13,7 @@ public class CameraTests
     ProCamera2DParallax parallax;
     static readonly LayerMask sky = new LayerMask { value = 1 }, far = new LayerMask { value = 2 };
 
-    void Begin(string sceneName = "World1-1", bool pixelPerfect = false)
+    void Begin(string sceneName = "World1-1", bool pixelPerfect = false, bool boxFirst = true)
     {
         Setup.NewSave();
         Host.Start();
@@ -32,8 +32,15 @@ public class CameraTests
         cameraObject = Host.Make("Main Camera", null, false);
         cameraObject.tag = "MainCamera";
         cameraObject.AddComponent<Camera>();
+        if (!boxFirst)
+        {
+            cameraObject.AddComponent<ProCamera2D>();
+        }
         cameraObject.AddComponent<PixelPerfectCameraCtrl>().BoundingBox = new Rect(-100, -100, 200, 200);
-        cameraObject.AddComponent<ProCamera2D>();
+        if (boxFirst)
+        {
+            cameraObject.AddComponent<ProCamera2D>();
+        }
         parallax = cameraObject.AddComponent<ProCamera2DParallax>();
         foreach (LayerMask mask in new[] { sky, far })
         {
@@ -79,6 +86,25 @@ public class CameraTests
         box.BoundingBox.x = 0f;
         Host.Run(1f);
         Assert.Equal(0f, box.BoundingBox.x);
+    }
+
+    [Fact]
+    public void TheCameraFollowsThePlayerButStaysInsideItsBox()
+    {
+        foreach (bool boxFirst in new[] { true, false })
+        {
+            Begin(boxFirst: boxFirst);
+            cameraObject.GetComponent<ProCamera2D>().AddCameraTarget(player.transform, 1f, 1f, 0f, Vector2.zero);
+            player.transform.position = new Vector3(50, 0, 0);
+            Host.Run(Host.FrameTime);
+            Assert.Equal(50f, cameraObject.transform.position.x);
+            player.transform.position = new Vector3(150, 0, 0);
+            for (int i = 0; i < 3; i++)
+            {
+                Host.Run(Host.FrameTime);
+                Assert.InRange(cameraObject.transform.position.x, 91.1f, 91.12f);
+            }
+        }
     }
 
     [Fact]
