@@ -590,6 +590,18 @@ namespace UnityEngine
         public void Stop() { isPlaying = false; }
     }
 
+    public enum RenderMode
+    {
+        ScreenSpaceOverlay
+    }
+
+    /// <summary>Where UI is drawn; a higher sortingOrder draws above a lower one.</summary>
+    public class Canvas : Behaviour
+    {
+        public RenderMode renderMode;
+        public int sortingOrder;
+    }
+
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;

@@ -171,7 +171,8 @@ public class CameraTests
         Assert.InRange(player.transform.position.y, 0.19f, 0.21f);
         Assert.Equal(0.5f, player.transform.localScale.x);
         Assert.Equal(player.transform.position.x, cameraObject.transform.position.x);
-        Assert.Single(Object.FindObjectsOfType<UnityEngine.UI.Image>(), i => i.name == "Curtain");
+        Canvas curtain = Object.FindObjectsOfType<UnityEngine.UI.Image>().Single(i => i.name == "Curtain").GetComponent<Canvas>();
+        Assert.Equal((RenderMode.ScreenSpaceOverlay, 1), (curtain.renderMode, curtain.sortingOrder));
         Assert.False(controller.isUpdate);
 
         Host.Run(1.2f);
