@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Shows the coins and keeps the coin multiplier of this run.
+/// Shows the coins from the level's start and keeps the coin multiplier of this run.
 /// </summary>
 public class CoinsManager : MonoBehaviour
 {
@@ -14,6 +14,11 @@ public class CoinsManager : MonoBehaviour
     void Awake()
     {
         instance = this;
+    }
+
+    void Start()
+    {
+        showCoinsText();
     }
 
     public void showCoinsText()

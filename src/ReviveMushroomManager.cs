@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Shows the revive mushrooms (lives) and adds them.
+/// Shows the revive mushrooms (lives) from the level's start and adds them.
 /// </summary>
 public class ReviveMushroomManager : MonoBehaviour
 {
@@ -13,6 +13,11 @@ public class ReviveMushroomManager : MonoBehaviour
     void Awake()
     {
         instance = this;
+    }
+
+    void Start()
+    {
+        reviveMushroomText.text = PlayerPrefs.GetInt("ReviveMushroom", 0).ToString();
     }
 
     public void AddReviveMushroom()

@@ -36,9 +36,10 @@ public class LevelScreenTests
     }
 
     [Fact]
-    public void PauseStopsTimeAndCloseStartsIt()
+    public void TheLevelStartsShowingTheCoinsAndLivesAndPauseStopsTimeAndCloseStartsIt()
     {
         Level level = Start();
+        Assert.Equal(("0", "3"), (level.coins.coinsText.text, level.lives.reviveMushroomText.text));
         GameManager.Instance.isWatchAdsLuckDraw = true;
         GameManager.Instance.isWatchAdsResurrection = true;
         string log = Setup.Log(level.ui.pauseBtnEvent);
