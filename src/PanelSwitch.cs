@@ -129,6 +129,9 @@ public class PanelSwitch : MonoBehaviour {
     public void lifeTipsEvent()
     {
         SoundManager.instance.PlaySound(SoundManager.instance.UI_Btn);
-        GameManager.Instance.JO.Call("WatchADGetOneLife");
+        if (Application.platform == RuntimePlatform.Android)
+        {
+            GameManager.Instance.JO.Call("WatchADGetOneLife");
+        }
     }
 }

@@ -491,7 +491,8 @@ namespace UnityEngine
     public enum RuntimePlatform
     {
         Android,
-        IPhonePlayer
+        IPhonePlayer,
+        WindowsPlayer
     }
 
     public static class Application
@@ -506,7 +507,8 @@ namespace UnityEngine
         }
 
         public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+        /// <summary>The platform the game runs on; Android unless a host says otherwise.</summary>
+        public static RuntimePlatform platform = RuntimePlatform.Android;
     }
 
     /// <summary>Saved key/value data, kept in memory and in one file under persistentDataPath.</summary>

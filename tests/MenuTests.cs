@@ -281,22 +281,25 @@ public class MenuTests
     }
 
     [Fact]
-    public void PlayerStatsStartOnceAndTheLifeTipsAskForAnAd()
+    public void PlayerStatsStartOnceAndTheLifeTipsAskForAnAdOnAndroid()
     {
         Setup.NewSave();
         Host.Start();
         Assert.Equal("BGM_Title", MusicManager.instance.GetComponent<AudioSource>().clip.name);
         Assert.Equal(new[] { "0", "3", "0", "5" }, new[] { DataShow.instance.openLevelStarText.text, DataShow.instance.lifeValueText.text, DataShow.instance.coinsText.text, DataShow.instance.bulletText.text });
+        Panels.allPanels.Single(p => p.name == "LifeTipsPanel").SetActive(true);
+        string log = Setup.Log(() => Host.Tap("WatchAdLifeBtn"));
+        Assert.Contains("currentActivity.WatchADGetOneLife()", log);
+        Assert.Equal("UI_Btn", Setup.Sound.clip.name);
+
         PlayerPrefs.SetInt("ReviveMushroom", 1);
+        Application.platform = RuntimePlatform.WindowsPlayer;
         Host.Start();
         Assert.Equal("1", DataShow.instance.lifeValueText.text);
-
         GameObject lifeTips = Panels.allPanels.Single(p => p.name == "LifeTipsPanel");
         lifeTips.SetActive(true);
         Assert.Single(lifeTips.GetComponent<LifeTips>().Tips, t => t.activeSelf);
         Assert.Equal("=1", lifeTips.GetComponent<LifeTips>().lifeText.text);
-        string log = Setup.Log(() => Host.Tap("WatchAdLifeBtn"));
-        Assert.Contains("currentActivity.WatchADGetOneLife()", log);
-        Assert.Equal("UI_Btn", Setup.Sound.clip.name);
+        Assert.DoesNotContain("WatchADGetOneLife", Setup.Log(() => Host.Tap("WatchAdLifeBtn")));
     }
 }

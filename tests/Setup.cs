@@ -9,9 +9,10 @@ using Xunit;
 
 static class Setup
 {
-    /// <summary>Points saved data at a new empty folder and clears the engine.</summary>
+    /// <summary>Points saved data at a new empty folder, on Android, and clears the engine.</summary>
     public static void NewSave()
     {
+        Application.platform = RuntimePlatform.Android;
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "platformer-tests", Guid.NewGuid().ToString());
         Engine.Reset();
     }
