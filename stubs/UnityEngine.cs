@@ -380,7 +380,9 @@ namespace UnityEngine
                 Component twin = (Component)Activator.CreateInstance(c.GetType());
                 foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
                 {
-                    f.SetValue(twin, f.GetValue(c));
+                    object value = f.GetValue(c);
+                    // A serialized list is copied, as Unity copies it; other references are shared.
+                    f.SetValue(twin, value is IList && value.GetType().IsGenericType ? Activator.CreateInstance(value.GetType(), value) : value);
                 }
                 if (c is Behaviour b)
                 {

@@ -284,6 +284,11 @@ public class EnemyTests
             Host.Run(0.5f);
         }
         Assert.Equal(3, manager.transform.childCount);
+        Transform[] minions = manager.transform.Cast<Transform>().ToArray();
+        Rays(minions[0]).SkinBottomRayContacts.Clear();
+        player.transform.position = new Vector3(-20, 0, 0);
+        Host.Run(Host.FrameTime);
+        Assert.Equal((1f, -1f), (Mathf.Sign(minions[0].localScale.x), Mathf.Sign(minions[1].localScale.x)));
         Touch(boss, 30);
         Assert.Equal("Jumping", State(boss));
         Touch(boss, 30);
