@@ -60,7 +60,7 @@ public class MenuTests
     [Fact]
     public void ComingBackShowsTheLevelsWorldOrTheNextAfterABoss()
     {
-        StartWith(("World1-Boss", "State", 3));
+        StartWith(("World1-Boss", "State", 3), ("World2-Boss", "State", 3), ("World3-Boss", "State", 3), ("World4-Boss", "State", 3));
         BackFromLevel("World2-3");
         Assert.Equal("Map2", ShownMap());
         BackFromLevel("World1-2");
@@ -70,21 +70,22 @@ public class MenuTests
         XmlManager.Instance.UpdateXml("World2-1", "State", 1);
         BackFromLevel("World1-Boss");
         Assert.Equal("Map2", ShownMap());
+        BackFromLevel("World5-2");
+        Assert.Equal("Map5", ShownMap());
     }
 
     [Fact]
     public void LevelButtonsAreDrawnFromTheSavedStateAndStars()
     {
-        StartWith(("World1-3A", "Star1", 1), ("World1-3A", "Star3", 1), ("World1-2", "State", 2), ("World1-3A", "State", 3), ("World1-3B", "State", 3), ("World1-4", "State", 1), ("World1-Care", "State", 2));
-        Transform stars = Setup.Find<ChooseLevelBtn>("World1-3A").transform.Find("Stars");
-        Assert.True(stars.gameObject.activeSelf);
-        Assert.Equal(new[] { false, true, false }, stars.Cast<Transform>().Select(s => s.gameObject.activeSelf));
+        StartWith(("World1-3A", "Star1", 1), ("World1-3A", "Star3", 1), ("World1-2", "State", 2), ("World1-3A", "State", 3), ("World1-3B", "State", 3), ("World1-Care", "State", 2),
+            ("World1-5", "State", 3), ("World1-5", "Star2", 1), ("World1-Boss", "Star1", 1), ("World1-Boss", "Star2", 1), ("World1-Boss", "Star3", 1), ("World1-Boss", "State", 3));
+        AssertStarsShown();
         Assert.Equal(Host.passSprite, Setup.Find<Image>("World1-3B").sprite);
         Assert.False(Setup.Find<ChooseLevelBtn>("World1-3B").transform.Find("Stars").gameObject.activeSelf);
         Assert.Equal(Host.notPassSprite, Setup.Find<Image>("World1-2").sprite);
-        Assert.Equal(Host.notOpenSprite, Setup.Find<Image>("World1-4").sprite);
-        Assert.True(Setup.Find<ChooseLevelBtn>("World1-4").transform.Find("New").gameObject.activeSelf);
-        Assert.False(Setup.Find<ChooseLevelBtn>("World1-5").transform.Find("New").gameObject.activeSelf);
+        Assert.Equal(Host.notOpenSprite, Setup.Find<Image>("World1-1").sprite);
+        Assert.True(Setup.Find<ChooseLevelBtn>("World1-1").transform.Find("New").gameObject.activeSelf);
+        Assert.False(Setup.Find<ChooseLevelBtn>("World1-4").transform.Find("New").gameObject.activeSelf);
         Transform tip = Object.FindObjectsOfType<FingerTip>().Single().transform;
         Assert.Equal("World1-2", tip.parent.name);
         Assert.Equal(1, PlayerPrefs.GetInt("fingertip"));
@@ -96,6 +97,19 @@ public class MenuTests
 
         Host.Start();
         Assert.Empty(Object.FindObjectsOfType<FingerTip>());
+        Object.FindObjectsOfType<OpenAllLevelResult>().Single().OpenAllLevelsSuccess();
+        AssertStarsShown();
+    }
+
+    /// <summary>World1-5, World1-3A and World1-Boss show the child for their 1, 2 and 3 saved stars.</summary>
+    static void AssertStarsShown()
+    {
+        foreach (var (level, shown) in new[] { ("World1-5", 0), ("World1-3A", 1), ("World1-Boss", 2) })
+        {
+            Transform stars = Setup.Find<ChooseLevelBtn>(level).transform.Find("Stars");
+            Assert.True(stars.gameObject.activeSelf);
+            Assert.Equal(new[] { shown }, Enumerable.Range(0, 3).Where(i => stars.GetChild(i).gameObject.activeSelf));
+        }
     }
 
     [Fact]
@@ -118,6 +132,10 @@ public class MenuTests
         Host.Start();
         Host.Tap("World1-2");
         Assert.Equal(("TransitionScene", "World1-2"), (Scene, GameManager.Instance.loadSceneName));
+        XmlManager.Instance.UpdateXml("World1-3A", "State", 3);
+        Host.Start();
+        Host.Tap("World1-3A");
+        Assert.Equal(("TransitionScene", "World1-3A"), (Scene, GameManager.Instance.loadSceneName));
     }
 
     [Fact]
@@ -186,15 +204,20 @@ public class MenuTests
         Assert.Contains("currentActivity.BuyOpenAllLevelsKey()", log);
         Assert.Equal((0, 0), (PlayerPrefs.GetInt("Coins"), PlayerPrefs.GetInt("AllLevelKey")));
 
-        PlayerPrefs.SetInt("MaxBulletNum", 10);
+        PlayerPrefs.SetInt("MaxBulletNum", 9);
         PlayerPrefs.SetInt("Coins", 1000);
         PlayerPrefs.SetInt("AllLevelKey", 1);
         Host.Tap("CloseShop");
         Host.Tap("ShopBtn");
-        Assert.False(Shop.costPriceBullet.activeSelf);
+        Assert.True(Shop.costPriceBullet.activeSelf);
         Assert.True(Shop.NoBuyOpenAllLevelKeyBtn.activeSelf);
         Shop.BuyBullet();
-        Assert.Equal((10, 1000), (PlayerPrefs.GetInt("MaxBulletNum"), PlayerPrefs.GetInt("Coins")));
+        Assert.False(Shop.costPriceBullet.activeSelf);
+        Shop.BuyBullet();
+        Assert.Equal((10, 900), (PlayerPrefs.GetInt("MaxBulletNum"), PlayerPrefs.GetInt("Coins")));
+        Host.Start();
+        Host.Tap("ShopBtn");
+        Assert.False(Shop.costPriceBullet.activeSelf);
     }
 
     [Fact]
