@@ -84,6 +84,8 @@ public class LevelScreenTests
         Level level = Start();
         level.ui.KeysShowManager(2);
         Assert.Equal(new[] { true, true, false }, level.ui.keys.transform.Cast<Transform>().Select(k => k.gameObject.activeSelf));
+        level.ui.KeysShowManager(3);
+        Assert.All(level.ui.keys.transform.Cast<Transform>(), k => Assert.True(k.gameObject.activeSelf));
         level.ui.KeysShowManager(0);
         Assert.DoesNotContain(level.ui.keys.transform.Cast<Transform>(), k => k.gameObject.activeSelf);
         level.ui.KeysShowManager(4);
@@ -187,6 +189,7 @@ public class LevelScreenTests
         Host.Run(Host.FrameTime);
         Assert.Equal("Level", Scene);
         Assert.Empty(GameManager.Instance.unlockLevelStarList);
+        Assert.Equal((0, false), (level.keys.keyNum, GameManager.Instance.isGoCheckPoint));
     }
 
     [Fact]
@@ -217,6 +220,8 @@ public class LevelScreenTests
         Assert.Equal(new[] { false, false, true }, stars.Select(s => s.activeSelf));
         Assert.Equal(new[] { 1f, 1f, 0.5f }, level.stars.stars.transform.Cast<Transform>().Select(i => i.GetComponent<UnityEngine.UI.Image>().color.a));
 
+        stars[2].SendMessage("OnTriggerEnter2D", Host.Make("Enemy").AddComponent<BoxCollider2D>());
+        Assert.Equal(new[] { "Star2" }, level.stars.starList);
         stars[2].SendMessage("OnTriggerEnter2D", level.player.AddComponent<BoxCollider2D>());
         Host.Run(Host.FrameTime);
         Assert.Equal("Prop_BigStar", SoundManager.instance.propAudio.clip.name);
@@ -255,6 +260,7 @@ public class LevelScreenTests
         Assert.Equal("CardBack(Clone)", level.luckDraw.rewardCards[0].transform.GetChild(0).name);
         Assert.False(level.luckDraw.WatchAdsBtn.activeSelf);
         Assert.True(Host.Tap("Card0"));
+        level.luckDraw.WatchADSuccess();
         Assert.False(Host.Tap("Card1"));
 
         level.luckDraw.Close();
@@ -270,16 +276,26 @@ public class LevelScreenTests
         Assert.False(level.luckDraw.ImageAdc.activeSelf);
         PlayerPrefs.SetInt("ReviveMushroom", 0);
         Random.InitState(7);
+        Transform card = level.luckDraw.rewardCards[0].transform;
+        int grown = 0;
         for (int i = 0; i < 40; i++)
         {
-            level.luckDraw.CardBtnEvent(level.luckDraw.rewardCards[0]);
+            level.big.SetActive(false);
+            level.small.SetActive(true);
+            level.luckDraw.CardBtnEvent(card.gameObject);
+            if (card.GetChild(card.childCount - 1).name == "Egg(Clone)" || card.GetChild(card.childCount - 1).name == "Axes(Clone)")
+            {
+                Assert.Equal((true, false), (level.big.activeSelf, level.small.activeSelf));
+                grown += card.GetChild(card.childCount - 1).name == "Egg(Clone)" ? 1 : 0;
+            }
         }
+        Assert.True(grown > 0);
         int coins = PlayerPrefs.GetInt("Coins");
         Assert.True(coins > 0 && coins % 50 == 0);
         Assert.Equal(coins.ToString(), level.coins.coinsText.text);
         Assert.Equal(2, CoinsManager.instance.coins_Multiple);
         Assert.Equal(PlayerPrefs.GetInt("ReviveMushroom").ToString(), level.lives.reviveMushroomText.text);
         Assert.True(PlayerPrefs.GetInt("ReviveMushroom") > 0);
-        Assert.Equal((5, true, true, false), (level.bullets.bulletNum, level.controller.isShoot, level.big.activeSelf, level.small.activeSelf));
+        Assert.Equal((5, true), (level.bullets.bulletNum, level.controller.isShoot));
     }
 }
