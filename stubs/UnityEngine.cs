@@ -226,6 +226,9 @@ namespace UnityEngine
         internal static readonly List<(Object obj, float at)> doomed = new List<(Object, float)>();
         internal static string pendingScene;
         static int frameCount;
+
+        /// <summary>Objects that no camera draws, as the host says: they get no OnWillRenderObject.</summary>
+        public static readonly HashSet<GameObject> Undrawn = new HashSet<GameObject>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         internal class Routine
@@ -267,7 +270,7 @@ namespace UnityEngine
             }
             Resume(r => !r.endOfFrame && r.frame < frameCount && Time.time >= r.until);
             Each("LateUpdate");
-            foreach (MonoBehaviour b in Live())
+            foreach (MonoBehaviour b in Live().Where(b => !Undrawn.Contains(b.gameObject)))
             {
                 Call(b, "OnWillRenderObject");
             }
@@ -300,6 +303,7 @@ namespace UnityEngine
             invokes.Clear();
             doomed.Clear();
             pendingScene = null;
+            Undrawn.Clear();
             Time.timeScale = 1f;
         }
 

@@ -100,18 +100,25 @@ public class EnemyTests
         Assert.True(brick != null);
 
         Rays(cow).SkinBottomRayContacts[1] = false;
-        Host.Run(0.3f);
+        Host.Run(Host.FrameTime);
         Assert.Equal(-1f, cow.transform.localScale.x);
+        Host.Run(0.6f);
+        Assert.Equal(-1f, cow.transform.localScale.x);
+        Host.Run(0.2f);
+        Assert.Equal(1f, cow.transform.localScale.x);
         Rays(cow).SkinBottomRayContacts[1] = true;
 
         float x = cow.transform.position.x;
-        player.transform.position = new Vector3(x + 2, 0.5f, 0);
+        player.transform.position = new Vector3(x - 2, 0.5f, 0);
         Host.Run(1f);
         Assert.Equal("Walk", State(cow));
         controller.IsGrounded = true;
         Host.Run(1.1f);
-        Assert.Equal(("Aggro", 1f), (State(cow), cow.transform.localScale.x));
+        Assert.Equal(("Aggro", -1f), (State(cow), cow.transform.localScale.x));
+        cow.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+        x = cow.transform.position.x;
         Host.Run(0.7f);
+        Assert.True(cow.transform.position.x < x - 0.3f);
         cow.gameObject.SendMessage("OnTriggerEnter2D", brick.GetComponent<Collider2D>());
         Host.Run(Host.FrameTime);
         Assert.True(brick == null);
@@ -157,6 +164,11 @@ public class EnemyTests
         float x = egg.transform.position.x;
         Host.Run(0.5f);
         Assert.True(egg.transform.position.x > x);
+        Engine.Undrawn.Add(egg.gameObject);
+        Host.Run(Host.FrameTime);
+        x = egg.transform.position.x;
+        Host.Run(0.5f);
+        Assert.Equal(x, egg.transform.position.x);
     }
 
     [Fact]
@@ -207,7 +219,13 @@ public class EnemyTests
         Egg_Boss boss = Enemy<Egg_Boss>("Egg_Boss", 0);
         boss.miniBoss = minion.gameObject;
         boss.miniBosses = minions;
+        Egg_Boss guard = Enemy<Egg_Boss>("Guard", 10);
+        guard.HP = 1;
+        guard.isNeedPassLevel = false;
+        guard.miniBosses = Host.Make("NoMinions").transform;
         Host.Run(Host.FrameTime);
+        Touch(guard, 30);
+        Assert.Equal(("Die", false), (State(guard), exit.activeSelf));
         Touch(boss, 30);
         Assert.Equal(5f, boss.walkSpeed);
         Host.Run(2.2f);
@@ -270,21 +288,28 @@ public class EnemyTests
     [Fact]
     public void TheFrogBossCallsUpToThreeMinionsAndTakesThreeStomps()
     {
-        Begin("World2-Boss");
+        Begin("World5-4");
         Frog_Boss_Manager manager = Host.Make("Frog_Boss_Manager", null, false).AddComponent<Frog_Boss_Manager>();
         manager.frog_Mini_BossPrefab = Enemy<Frog_MiniBoss>("FrogMini", 0, prefabs).gameObject;
         manager.gameObject.SetActive(true);
-        Frog_Boss boss = Enemy<Frog_Boss>("Frog_Boss", 0);
-        Host.Run(Host.FrameTime);
+        Frog_Boss boss = Enemy<Frog_Boss>("Frog_Boss", 3);
+        Engine.Undrawn.Add(boss.gameObject);
+        Host.Run(1.6f);
+        Assert.Null(State(boss));
+        Engine.Undrawn.Clear();
+        Host.Run(1.6f);
+        Assert.Equal("Jumping", State(boss));
         for (int i = 0; i < 4; i++)
         {
             boss.gameObject.SendMessage("jump");
+            boss.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
             Host.Run(0.2f);
             Assert.Equal("Landing", State(boss));
             Host.Run(0.5f);
         }
         Assert.Equal(3, manager.transform.childCount);
         Transform[] minions = manager.transform.Cast<Transform>().ToArray();
+        Assert.All(minions, m => Assert.Equal(new Vector3(3, 0.1f, 0), m.position));
         Rays(minions[0]).SkinBottomRayContacts.Clear();
         player.transform.position = new Vector3(-20, 0, 0);
         Host.Run(Host.FrameTime);
@@ -328,6 +353,11 @@ public class EnemyTests
         Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == "Smoke(Clone)");
         Host.Run(0.5f);
         Assert.True(crocodile == null);
+
+        crocodile = Enemy<Crocodile>("Crocodile", 0);
+        controller.isInvincible = true;
+        Assert.DoesNotContain("Player hurt", Setup.Log(() => Touch(crocodile, 0)));
+        Assert.Equal("Die", State(crocodile));
     }
 
     [Fact]
@@ -375,6 +405,17 @@ public class EnemyTests
         Touch(tail.transform, 0);
         Assert.True(exit.activeSelf);
         Assert.False(wormObject.GetComponent<Collider2D>().enabled);
+
+        Begin("World5-1");
+        wormObject = Host.Make("Worm", null, false);
+        wormObject.AddComponent<Animator>();
+        wormObject.AddComponent<BoxCollider2D>();
+        worm = wormObject.AddComponent<Worm_Boss>();
+        worm.BrokenBricks = Host.Make("BrokenBricks");
+        worm.smokeEffect = smoke;
+        wormObject.SetActive(true);
+        worm.Kill();
+        Assert.Equal(("Die", false), (State(worm), exit.activeSelf));
     }
 
     [Fact]
@@ -395,8 +436,15 @@ public class EnemyTests
         Time.timeScale = 1f;
         Host.Run(2 * Host.FrameTime);
         Assert.True(egg.gameObject.activeSelf);
+        GameObject frogWrapper = Host.Make("FrogWrapper", null, false);
+        Enemy<Frog>("Frog", 6, frogWrapper.transform);
+        frogWrapper.AddComponent<FrogManager>();
+        GameObject zone = Host.Make("CrocodileZone", null, false);
+        zone.AddComponent<CrocodileManager>();
+        frogWrapper.SetActive(true);
+        zone.SetActive(true);
         GameManager.Instance.isEnemyControlHide = true;
         Host.Run(Host.FrameTime);
-        Assert.False(wrapper.activeSelf);
+        Assert.Equal((false, false, false), (wrapper.activeSelf, frogWrapper.activeSelf, zone.activeSelf));
     }
 }
