@@ -86,6 +86,16 @@ public class CameraTests
         box.BoundingBox.x = 0f;
         Host.Run(1f);
         Assert.Equal(0f, box.BoundingBox.x);
+
+        zone.PlayerIsOnThisDown = true;
+        player.transform.position = new Vector3(1, 1, 0);
+        zone.gameObject.SendMessage("OnTriggerExit2D", player.GetComponent<Collider2D>());
+        Host.Run(1f);
+        Assert.Equal(0f, box.BoundingBox.x);
+        player.transform.position = new Vector3(1, -1, 0);
+        zone.gameObject.SendMessage("OnTriggerExit2D", player.GetComponent<Collider2D>());
+        Host.Run(1f);
+        Assert.InRange(box.BoundingBox.x, 15f, 19.9f);
     }
 
     [Fact]
