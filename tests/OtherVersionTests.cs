@@ -213,9 +213,13 @@ public class OtherVersionTests
         {
             p.piece.transform.position = p.vertical ? new Vector3(0, 2, 0) : new Vector3(p.high - 1, 0, 0);
         }
-        GameObject box = Host.Make("Box");
-        pieces[1].piece.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(box));
         KiteRemove kite = Host.Make("Kite").AddComponent<KiteRemove>();
+        MonoBehaviour[] carriers = pieces.Select(p => p.piece).Append(kite).ToArray();
+        GameObject[] riders = carriers.Select(c => Host.Make("Rider")).ToArray();
+        for (int i = 0; i < carriers.Length; i++)
+        {
+            carriers[i].gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(riders[i]));
+        }
         BgMove background = Host.Make("Background").AddComponent<BgMove>();
         float[] lowest = pieces.Select(p => 99f).ToArray(), highest = pieces.Select(p => -99f).ToArray();
         for (int frame = 0; frame < 600; frame++)
@@ -233,16 +237,19 @@ public class OtherVersionTests
             Assert.InRange(lowest[i], pieces[i].low - 0.05f, pieces[i].low + 0.03f);
             Assert.InRange(highest[i], pieces[i].high - 0.03f, pieces[i].high + 0.05f);
         }
-        Assert.Equal(pieces[1].piece.transform, box.transform.parent);
-        Assert.InRange(box.transform.position.x - pieces[1].piece.transform.position.x, -3.01f, -2.99f);
-        pieces[1].piece.gameObject.SendMessage("OnCollisionExit2D", new Collision2D(box));
-        Assert.Null(box.transform.parent);
+        Assert.InRange(riders[1].transform.position.x - pieces[1].piece.transform.position.x, -3.01f, -2.99f);
         Assert.InRange(background.transform.position.x, 11.9f, 12.1f);
 
         Assert.Equal(0f, kite.transform.position.x);
-        kite.gameObject.SendMessage("OnTriggerEnter2D", box.AddComponent<BoxCollider2D>());
+        kite.gameObject.SendMessage("OnTriggerEnter2D", Host.Make("Player").AddComponent<BoxCollider2D>());
         Host.Run(1f);
         Assert.InRange(kite.transform.position.x, -2.1f, -1.9f);
+        for (int i = 0; i < carriers.Length; i++)
+        {
+            Assert.Equal(carriers[i].transform, riders[i].transform.parent);
+            carriers[i].gameObject.SendMessage("OnCollisionExit2D", new Collision2D(riders[i]));
+            Assert.Null(riders[i].transform.parent);
+        }
     }
 
     [Fact]
