@@ -53,10 +53,10 @@ public class iTween : MonoBehaviour
         {
             args[((string)e.Key).ToLower()] = e.Value;
         }
-        foreach (iTween running in target.GetComponentsInChildren<iTween>())
+        foreach (iTween other in target.GetComponentsInChildren<iTween>())
         {
-            if (running.gameObject == target && running.enabled && running.scale == scale && running.add == add && running.args.Count == args.Count
-                && args.Keys.Cast<object>().All(k => running.args.ContainsKey(k) && Equals(running.args[k], args[k])))
+            if (other.gameObject == target && other.enabled && other.scale == scale && other.add == add && other.args.Count == args.Count
+                && args.Keys.Cast<object>().All(k => other.args.ContainsKey(k) && Equals(other.args[k], args[k])))
             {
                 return;
             }

@@ -283,10 +283,11 @@ public class LevelScreenTests
             level.big.SetActive(false);
             level.small.SetActive(true);
             level.luckDraw.CardBtnEvent(card.gameObject);
-            if (card.GetChild(card.childCount - 1).name == "Egg(Clone)" || card.GetChild(card.childCount - 1).name == "Axes(Clone)")
+            string drawn = card.GetChild(card.childCount - 1).name;
+            if (drawn == "Egg(Clone)" || drawn == "Axes(Clone)")
             {
                 Assert.Equal((true, false), (level.big.activeSelf, level.small.activeSelf));
-                grown += card.GetChild(card.childCount - 1).name == "Egg(Clone)" ? 1 : 0;
+                grown += drawn == "Egg(Clone)" ? 1 : 0;
             }
         }
         Assert.True(grown > 0);
