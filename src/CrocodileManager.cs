@@ -23,7 +23,8 @@ public class CrocodileManager : MonoBehaviour {
     {
         if (coll.gameObject.tag == "Player")
         {
-            if (transform.childCount > 0)
+            // Kill destroys the crocodile's patrol up to a second before the crocodile itself.
+            if (transform.childCount > 0 && transform.GetChild(0).GetComponent<PatrolBehaviour>() != null)
             {
                 transform.GetChild(0).GetComponent<PatrolBehaviour>().enabled = false;
             }
@@ -34,7 +35,7 @@ public class CrocodileManager : MonoBehaviour {
     {
         if (coll.gameObject.tag == "Player")
         {
-            if (transform.childCount > 0)
+            if (transform.childCount > 0 && transform.GetChild(0).GetComponent<PatrolBehaviour>() != null)
             {
                 transform.GetChild(0).GetComponent<PatrolBehaviour>().enabled = true;
             }

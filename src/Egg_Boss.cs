@@ -18,7 +18,7 @@ public class Egg_Boss : MonoBehaviour {
     public int HP = 4;
     [HideInInspector]
     public float walkSpeed = 3;
-    private float startSpeed = 2;
+    private float startSpeed = 3;
     private float addedWalkSpeed = 5;
     public GameObject smokeEffect;
 

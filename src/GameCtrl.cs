@@ -207,6 +207,12 @@ public class GameCtrl : MonoBehaviour
     public void OnPlayerClick()
     {
         string playerName = PlayerPrefs.GetString("PlayerName");
+        // A different character chosen replaces the one already made.
+        if (player != null && player.name != playerName + "(Clone)")
+        {
+            Destroy(player);
+            player = null;
+        }
         if (player == null)
         {
             player = Instantiate(Resources.Load<GameObject>("prefabs/" + playerName), new Vector3(-1.6f, 2, 0.0f), Quaternion.identity);
@@ -403,6 +409,7 @@ public class GameCtrl : MonoBehaviour
             num = 0;
             StartCoroutine("Hint", "恭喜通关！");
             SceneManager.LoadScene(0);
+            Destroy(gameObject);
 
         }
         else

@@ -35,6 +35,8 @@ public class WatchAdsLuckDraw : MonoBehaviour {
 
     private void OnEnable()
     {
+        // Pauses on every opening; Start runs only on the first.
+        Time.timeScale = 0;
         isAds = true;
         // For "GG1" the draw is offered without an ad, so the ad image is hidden.
         if(GameManager.Instance.isGetOrinNumGG.Equals("GG1"))
@@ -264,7 +266,7 @@ public class WatchAdsLuckDraw : MonoBehaviour {
     public void Close()
     {
         isAds = true;
-        // Unpauses the game that was paused in Start.
+        // Unpauses the game that was paused when the panel opened.
         Time.timeScale = 1;
         SoundManager.instance.PlaySound(SoundManager.instance.UI_Btn);
         this.gameObject.SetActive(false); 

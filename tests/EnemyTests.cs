@@ -229,7 +229,7 @@ public class EnemyTests
         Touch(boss, 30);
         Assert.Equal(5f, boss.walkSpeed);
         Host.Run(2.2f);
-        Assert.Equal((2f, 3), (boss.walkSpeed, minions.childCount));
+        Assert.Equal((3f, 3), (boss.walkSpeed, minions.childCount));
         Touch(boss, 30);
         Touch(boss, 30);
         Assert.False(exit.activeSelf);

@@ -265,6 +265,8 @@ public class LevelScreenTests
 
         level.luckDraw.Close();
         Assert.Equal((1f, false), (Time.timeScale, level.luckDraw.gameObject.activeSelf));
+        level.luckDraw.gameObject.SetActive(true);
+        Assert.Equal(0f, Time.timeScale);
     }
 
     [Fact]
